@@ -76,7 +76,7 @@ namespace vMailVCFConverter
             string decodedString = "";
             try
             {
-                var _rtf = new RichTextBox { Rtf = rtfString };
+                using var _rtf = new RichTextBox { Rtf = rtfString };
                 decodedString = _rtf.Text;
             }
             catch { }
@@ -409,7 +409,7 @@ namespace vMailVCFConverter
                     }
                     if (mapiContact.ElectronicAddresses != null)
                     {
-                        NewMessageobj.DefaultEmailAddress = string.IsNullOrEmpty(mapiContact.ElectronicAddresses.DefaultEmailAddress.EmailAddress) ? "" : mapiContact.ElectronicAddresses.DefaultEmailAddress.EmailAddress;
+                        NewMessageobj.DefaultEmailAddress = string.IsNullOrEmpty(mapiContact.ElectronicAddresses.DefaultEmailAddress?.EmailAddress) ? "" : mapiContact.ElectronicAddresses.DefaultEmailAddress.EmailAddress;
                         if (mapiContact.ElectronicAddresses.Email1 != null)
                         {
                             NewMessageobj.Email1_DisplayName = string.IsNullOrEmpty(mapiContact.ElectronicAddresses.Email1.DisplayName) ? "" : mapiContact.ElectronicAddresses.Email1.DisplayName;

@@ -142,6 +142,13 @@ namespace vMailVCFConverter.Tests
             Assert.Equal("", row["WeddingAnniversary"]);
             Assert.Equal("555-0100", row["MobileTelephoneNumber"]);
             Assert.Equal("Bob Smith", row["Subject"]);
+
+            // Electronic addresses with no email set: the contact is still written, with an empty default address.
+            var faxOnly = new MapiContact { Subject = "Fax Only", ElectronicAddresses = new MapiContactElectronicAddresses { HomeFax = new MapiContactElectronicAddress { FaxNumber = "555-0102" } } };
+            Assert.True(export.WriteContactRecord(faxOnly, 1));
+            row = ReadRows(export.CsvContactFile)[1];
+            Assert.Equal("", row["DefaultEmailAddress"]);
+            Assert.Equal("555-0102", row["HomeFax_FaxNumber"]);
         }
 
         [Fact]

@@ -162,10 +162,10 @@ namespace Aspose.Email.Mapi
         public MapiContactElectronicAddress BusinessFax { get; set; }
         public MapiContactElectronicAddress PrimaryFax { get; set; }
 
-        /// <summary>The first of Email1, Email2, Email3 that is set, else an empty address.</summary>
+        /// <summary>The first of Email1, Email2, Email3 that is set, else null.</summary>
         public MapiContactElectronicAddress DefaultEmailAddress
         {
-            get { return Email1 ?? Email2 ?? Email3 ?? new MapiContactElectronicAddress(); }
+            get { return Email1 ?? Email2 ?? Email3; }
         }
     }
 
