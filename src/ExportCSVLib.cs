@@ -71,7 +71,7 @@ namespace vMailVCFConverter
             catch { }
             return strmimebody;
         }
-        private string HTMLFromRtf(string rtfString)
+        private string TextFromRtf(string rtfString)
         {
             string decodedString = "";
             try
@@ -129,7 +129,7 @@ namespace vMailVCFConverter
                     {
                         try
                         {
-                            NewMessageobj.TXTBody = HTMLFromRtf(message.BodyRtf);
+                            NewMessageobj.TXTBody = TextFromRtf(message.BodyRtf);
                         }
                         catch { }
                     }
@@ -184,7 +184,7 @@ namespace vMailVCFConverter
                     {
                         try
                         {
-                            NewMessageobj.TXTBody = HTMLFromRtf(mapiTask.BodyRtf);
+                            NewMessageobj.TXTBody = TextFromRtf(mapiTask.BodyRtf);
                         }
                         catch { }
                     }
@@ -244,7 +244,7 @@ namespace vMailVCFConverter
                     {
                         try
                         {
-                            NewMessageobj.TXTBody = HTMLFromRtf(mapiCalendar.BodyRtf);
+                            NewMessageobj.TXTBody = TextFromRtf(mapiCalendar.BodyRtf);
                         }
                         catch { }
                     }
@@ -346,7 +346,7 @@ namespace vMailVCFConverter
                     {
                         try
                         {
-                            NewMessageobj.TXTBody = HTMLFromRtf(mapiContact.BodyRtf);
+                            NewMessageobj.TXTBody = TextFromRtf(mapiContact.BodyRtf);
                         }
                         catch { }
                     }
